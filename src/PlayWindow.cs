@@ -73,7 +73,7 @@ public class PlayWindow : MonoBehaviour
         // AI racers must exist before the guide or countdown starts so their name tags get
         // created.
         yield return StartCoroutine(AISpawn.Instance.CreateAIPlayer());
-        if (GuideMgr.Instance.State == GameState.First)
+        if (GuideMgr.Instance.State == GameState.Guide)
         {
             // On the first play the guide dialog takes over and is expected to start G_StartGame
             // itself.

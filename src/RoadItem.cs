@@ -46,7 +46,7 @@ public class RoadItem : MonoBehaviour
         }
         GameObject boardGo = null;
         // 直道
-        if (_roadType == RoadType.Straight)
+        if (_roadType == RoadType.Forward)
         {
             // _roadUnitInfo must hold at least _boardNum rows, each with at least _crossNum
             // entries.

@@ -61,11 +61,11 @@ public class RoadUnit : MonoBehaviour
             _buffNumber = _boardInfo._buffNumber;
             isOpenPillar = _boardInfo.isOpenPillar;
         }
-        // Buffs are only placed on Vertical and Right pieces; any other road type gets none.
+        // Buffs are only placed on Forward and Right pieces; any other road type gets none.
         if (isHave)
         {
             //垂直
-            if (_roadItem._roadType == RoadType.Vertical)
+            if (_roadItem._roadType == RoadType.Forward)
             {
                 switch (_buffType)
                 {
@@ -162,9 +162,9 @@ public class RoadUnit : MonoBehaviour
         pillarGo.SetActive(isOpenPillar);
         // The trigger tag tells which way the piece runs: "f_road" for forward, "r_road" for
         // sideways.
-        turnTriggerGo.transform.tag = _roadItem._roadType == RoadType.Vertical ? "f_road" : "r_road";
+        turnTriggerGo.transform.tag = _roadItem._roadType == RoadType.Forward ? "f_road" : "r_road";
         // Only the model is rotated for sideways pieces; the unit's own transform and the spawned
         // buffs are handled apart.
-        modelGo.transform.localEulerAngles = _roadItem._roadType == RoadType.Vertical ? Vector3.zero : Vector3.up * 90f;
+        modelGo.transform.localEulerAngles = _roadItem._roadType == RoadType.Forward ? Vector3.zero : Vector3.up * 90f;
     }
 }

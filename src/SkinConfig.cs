@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GetSkinType
-{
-    BeatGame = 0,//通关自动获得
-    BuyFromShop,//商店购买
-}
-
 [Serializable]
 public class SkinItemInfo
 {

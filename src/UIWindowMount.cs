@@ -19,6 +19,11 @@ public class UIWindowMount : AbstractUIWindow {
         };
     }
 
+    void Awake()
+    {
+        _instance = this;
+    }
+
     public static void Mount(UIWindowID s,NewUIWindow w)
     {
         _instance.MountWindow(s, w);
