@@ -160,6 +160,7 @@ public static class Commands
             Print("nothing to inspect: " + typeName);
             return;
         }
+        if (target is Component c) Print("  position = " + c.transform.position);
         const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         foreach (FieldInfo f in target.GetType().GetFields(all)) Print("  " + f.Name + " = " + Describe(f.GetValue(target)));
         foreach (PropertyInfo p in target.GetType().GetProperties(all))

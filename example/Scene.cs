@@ -348,8 +348,8 @@ public static class Scene
         AISpawn spawn = Node("AISpawn", root).AddComponent<AISpawn>();
         Vector3[] points =
         {
-            At(2.5f, 1f, 0f), At(0f, 1f, -3f), At(2.5f, 1f, -3f), At(0f, 1f, 3f), At(2.5f, 1f, 3f), At(0f, 1f, -6f),
-            At(2.5f, 1f, -6f), At(2.5f, 1f, 6f), At(0f, 1f, 6f), At(2.5f, 1f, -1.5f), At(0f, 1f, -4.5f), At(2.5f, 1f, 4.5f),
+            At(2.5f, 1f, -4f), At(0f, 1f, -6f), At(2.5f, 1f, 2f), At(0f, 1f, 4f), At(2.5f, 1f, -1f), At(2.5f, 1f, 5f),
+            At(0f, 1f, -3f), At(2.5f, 1f, -7f), At(0f, 1f, 6f), At(2.5f, 1f, 6f), At(0f, 1f, -4.5f), At(2.5f, 1f, 4f),
         };
         // The points stay out of AISpawn's children, which its restart clears; both sit at the origin.
         Transform pointRoot = Node("SpawnPoints", root).transform;
