@@ -43,18 +43,25 @@ public static class Scene
         return launch;
     }
 
+    private static Dictionary<FieldInfo, object> _firstStatics;
+
     /// <summary>Statics back to their first values, as a new process would have them.</summary>
     private static void ResetStatics(Assembly assembly)
     {
-        foreach (Type type in assembly.GetTypes())
+        if (_firstStatics == null)
         {
-            if (type.ContainsGenericParameters) continue;
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            _firstStatics = new Dictionary<FieldInfo, object>();
+            foreach (Type type in assembly.GetTypes())
             {
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                if (type.ContainsGenericParameters) continue;
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly) _firstStatics[f] = f.GetValue(null);
+                }
             }
-            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
         }
+        foreach (var item in _firstStatics) item.Key.SetValue(null, item.Value);
     }
 
     // ---------------------------------------------------------------- helpers
