@@ -184,10 +184,11 @@ public static class Scene
         Box(model, At(2.5f, 0.5f, 5f), At(0f, -0.25f, 0f), false);
         unit.modelGo = model;
         // The turn trigger stands in the corner square after the last row; the model's turn carries
-        // it to +x on Right pieces. Each lane's trigger is narrower than the lane, so a ball meets one.
+        // it to +x on Right pieces. Each lane's trigger is narrower than the lane, so a ball meets one,
+        // and thin, so a ball turning across the corner passes behind the other lane's trigger.
         GameObject turn = Node("TurnTrigger", model.transform);
         turn.transform.localPosition = At(0f, 0.5f, 5f);
-        Box(turn, At(1.7f, 1f, 1f), Vector3.zero, true);
+        Box(turn, At(1.7f, 1f, 0.3f), Vector3.zero, true);
         unit.turnTriggerGo = turn;
         GameObject pillar = Node("Pillar", board.transform);
         pillar.AddComponent<MeshRenderer>().material = env._pillarMaterial;

@@ -64,6 +64,25 @@ public class Play : IDisposable
         }
     }
 
+    /// <summary>Steers as a player would: hold at a corner after a forward piece, let go after a right one.</summary>
+    public static void Drive(Func<bool> done, float seconds = 40f)
+    {
+        Until(() => SceneControl.Instance.isPlaying);
+        Vector3 last = Player.Instance.revivePos;
+        bool hold = false;
+        for (int i = 0; i < seconds * 60 && !done(); i++)
+        {
+            if (Player.Instance.revivePos != last)
+            {
+                last = Player.Instance.revivePos;
+                hold = !hold;
+                Engine.SetPointer(hold);
+            }
+            Engine.Frame();
+        }
+        Assert.True(done(), "timed out");
+    }
+
     public void SetPref(string key, string value)
     {
         var lines = File.ReadAllLines(Prefs).Where(l => !l.Contains(" " + key + " = ")).ToList();

@@ -21,3 +21,126 @@ public class RaceTests
         }
     }
 }
+
+public class RaceJobTests
+{
+    private static int SavedAICount(int road)
+    {
+        foreach (string item in PlayerPrefs.GetString("Key_BallRacer_AICreateNumber").Split(';'))
+        {
+            if (item.StartsWith(road + ",")) return int.Parse(item.Split(',')[1]);
+        }
+        return -1;
+    }
+
+    [Fact]
+    public void RaceStartDropsTheBallSpawnsNamedOpponentsAndCountsDown()
+    {
+        using (var play = new Play(2))
+        {
+            string said = play.Output("click MainWindow.Btn_OnStartGameClick");
+            Assert.Contains("sound SoundSys: boardDownClip", said);
+            Assert.Equal(CameraStatus.SetOut, CameraControl.Instance.state);
+            said += play.Output("wait 1.3");
+            Assert.InRange(Player.Instance.transform.position.y, 0.39f, 0.41f);
+            int count = SavedAICount(2);
+            Assert.Equal(count, Play.Get<AISpawn>().transform.childCount);
+            Assert.Equal(count + 1, Play.Get<PlayWindow>().nameTrans.childCount);
+            said += play.Output("wait 4");
+            Assert.Matches("ready_3_Clip[\\s\\S]*ready_2_Clip[\\s\\S]*ready_1_Clip[\\s\\S]*goClip", said);
+            Assert.True(SceneControl.Instance.isPlaying);
+            Assert.Equal(CameraStatus.PlayGame, CameraControl.Instance.state);
+            Assert.Contains("Info: 1、", play.Output("show"));
+            RankDetail leader = GameMgr.Instance._rankDetailList.Find(r => r._rankNum == 1);
+            Assert.True((leader.GetComponent<Player>() ? leader.GetComponent<Player>().kingGo : leader.GetComponent<Player_AI>().kingGo).activeSelf);
+            Assert.True(Play.Get<PlayWindow>().fillImage.fillAmount > 0f);
+        }
+    }
+
+    [Fact]
+    public void RacingSteersPicksUpAndFallsOffTheRoad()
+    {
+        using (var play = new Play(2))
+        {
+            play.Run("click MainWindow.Btn_OnStartGameClick");
+            Play.Until(() => SceneControl.Instance.isPlaying);
+            Rigidbody body = Player.Instance.GetComponent<Rigidbody>();
+            Play.Until(() => Player.Instance.transform.position.z > 10.3f);
+            Assert.True(body.velocity.z > 21f, "the speed-up pad pushes");
+            Play.Until(() => SceneControl.Instance.PlayCoin == 6);
+            Assert.True(Player.Instance.transform.position.z < 27f);
+            Play.Drive(() => Player.Instance.GetComponent<RankDetail>()._curRoadIndex == 1);
+            play.Run("wait 0.3");
+            Assert.True(body.velocity.x > 15f && body.velocity.z < 1f);
+            Play.Until(() => Player.Instance.transform.position.x > 10.6f);
+            Assert.True(body.velocity.x < 15f, "the slow-down pad halves the speed");
+            Assert.Contains(GameMgr.Instance._rankDetailList, r => r._type == PlayerType.AI && r._curRoadIndex >= 1);
+            Play.Until(() => Player.Instance._state == PlayerState.Die, 10);
+            Assert.True(Player.Instance.transform.position.x > 33f);
+            Assert.True(Play.Shown("ReviveDlg"));
+        }
+    }
+
+    [Fact]
+    public void DeathOffersReviveThenDefeat()
+    {
+        using (var play = new Play(2))
+        {
+            play.Run("click MainWindow.Btn_OnStartGameClick");
+            Play.Until(() => SceneControl.Instance.isPlaying);
+            play.Run("down");
+            Play.Until(() => Play.Shown("ReviveDlg"), 6);
+            Assert.Equal(CameraStatus.Die, CameraControl.Instance.state);
+            Vector3 camera = CameraControl.Instance.transform.position;
+            play.Run("up", "wait 1");
+            Assert.Equal(camera, CameraControl.Instance.transform.position);
+            Assert.True(Play.Get<ReviveDlg>().fillImage.fillAmount < 0.8f);
+            play.Run("click ReviveDlg.Btn_OnReviveClick");
+            Assert.Equal(new Vector3(0f, 0.4f, 0f), Player.Instance.transform.position);
+            play.Run("wait 3");
+            Assert.False(SceneControl.Instance.isPlaying);
+            play.Run("wait 1");
+            Assert.True(SceneControl.Instance.isPlaying);
+            Assert.False(Play.Shown("ReviveDlg"));
+
+            play.Run("down");
+            Play.Until(() => Play.Shown("ReviveDlg"), 6);
+            play.Run("up", "wait 3.2");
+            Assert.True(Play.Get<ReviveDlg>().overGo.activeSelf);
+            play.Run("click ReviveDlg.Btn_OnSkipOverClick");
+            Assert.True(Play.Shown("DefeatedDlg"));
+            SceneControl.Instance.AddCoin(7);
+            int gold = GoldMgr.Instance.GetCoin;
+            play.Run("click DefeatedDlg.Btn_OnDoubleAwardClick");
+            Assert.Equal(gold + 7, GoldMgr.Instance.GetCoin);
+            Assert.True(Play.Shown("MainWindow"));
+            Assert.Equal(CameraStatus.Idle, CameraControl.Instance.state);
+        }
+    }
+
+    [Fact]
+    public void FinishShowsThePlaceAndCreditsTheReward()
+    {
+        using (var play = new Play(2))
+        {
+            play.Run("click MainWindow.Btn_OnStartGameClick");
+            int gold = GoldMgr.Instance.GetCoin;
+            Play.Drive(() => Play.Shown("PassDlg"));
+            Assert.Equal(CameraStatus.End, CameraControl.Instance.state);
+            int place = Player.Instance.GetComponent<RankDetail>().endRank;
+            int picked = SceneControl.Instance.PlayCoin;
+            Assert.Equal("第" + place + "名", Play.Get<PassDlg>().nameText.text);
+            Play.Until(() => Play.Shown("ResultDlg"), 8);
+            play.Run("wait 1");
+            int[] rewards = { 100, 50, 20, 10, 10 };
+            int coins = SceneControl.Instance.PlayCoin;
+            Assert.Equal(rewards[place - 1], coins - picked);
+            Assert.Equal(gold + coins, GoldMgr.Instance.GetCoin);
+            Assert.Contains("Award: " + coins, play.Output("show"));
+            play.Run("click ResultDlg.Btn_OnDoubleAwardClick");
+            Assert.Equal(gold + 2 * coins, GoldMgr.Instance.GetCoin);
+            Assert.True(Play.Shown("MainWindow"));
+            Assert.Equal(place == 1 ? 3 : 2, SceneControl.Instance.CurLevel);
+        }
+    }
+}
