@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -141,6 +142,116 @@ public class RaceJobTests
             Assert.Equal(gold + 2 * coins, GoldMgr.Instance.GetCoin);
             Assert.True(Play.Shown("MainWindow"));
             Assert.Equal(place == 1 ? 3 : 2, SceneControl.Instance.CurLevel);
+        }
+    }
+}
+
+public class LevelTests
+{
+    [Fact]
+    public void GuideFreezesTimeUntilThePromptedHoldOrRelease()
+    {
+        using (var play = new Play())
+        {
+            play.Run("click SignInDlg.Btn_OnSignInClick", "click MainWindow.Btn_OnStartGameClick");
+            Play.Until(() => Play.Shown("NextButton"));
+            Assert.Equal(GameState.Guide, GuideMgr.Instance.State);
+            Assert.True(Play.Shown("Hint0"));
+            play.Run("click GuideDlg.Btn_OnNextStepClick");
+            Assert.False(Play.Shown("NextButton"));
+            Play.Until(() => GuideMgr.Instance.Step == 1);
+            play.Run("frames 3");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Play.Shown("Hint1") && Play.Shown("HandHold"));
+            Vector3 frozen = Player.Instance.transform.position;
+            play.Run("wait 1");
+            Assert.Equal(frozen, Player.Instance.transform.position);
+            play.Run("down", "frames 2");
+            Assert.Equal(1f, Time.timeScale);
+            Play.Until(() => GuideMgr.Instance.Step == 2);
+            play.Run("frames 3");
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Play.Shown("Hint2") && Play.Shown("HandRelease"));
+            play.Run("up");
+            Play.Until(() => GuideMgr.Instance.Step == 3);
+            play.Run("down");
+            Play.Until(() => GuideMgr.Instance.Step == 4);
+            play.Run("up");
+            Assert.True(Play.Shown("FinishButton") && Play.Shown("Hint4"));
+            Play.Until(() => Play.Shown("PassDlg"));
+            play.Run("click GuideDlg.Btn_OnFinishGuideClick");
+            Assert.Equal(GameState.Normal, GuideMgr.Instance.State);
+            Assert.False(Play.Shown("GuideDlg"));
+        }
+    }
+
+    [Fact]
+    public void SkinLevelOpensTheShowGrantsTheSkinAndOffersOneForAnAd()
+    {
+        using (var play = new Play(3))
+        {
+            play.Run("click MainWindow.Btn_OnStartGameClick");
+            Play.Drive(() => Play.Shown("ResultDlg") || Play.Shown("ShowSkinDlg"));
+            Play.Until(() => Play.Shown("ShowSkinDlg"), 8);
+            Assert.True(Play.Shown("SkinShowStand"));
+            Assert.Contains("sound SoundSys: passLevelSkinClip", play.Output("click SkinShow.LightingUp"));
+            Assert.True(SkinMgr.Instance.IsOwnSkin(11));
+            Assert.True(Play.Shown("Light"));
+            Assert.Equal("skin_mat_11", Play.Get<SkinShow>().model_in_side.GetComponent<MeshRenderer>().material.name);
+            play.Run("click SkinShow.ShowGetButton");
+            Assert.True(Play.Shown("GetButton") && Play.Shown("VideoSkinButton"));
+            play.Run("click ShowSkinDlg.Btn_OnVedioSkinClick");
+            Assert.True(SkinMgr.Instance.IsOwnSkin(16));
+            Assert.Equal("skin_icon_16", Play.Get<BuyTip>().skinImage.sprite.name);
+            Assert.True(Play.Shown("ResultDlg"));
+            Assert.False(Play.Shown("ShowSkinDlg") || Play.Shown("SkinShowStand"));
+        }
+    }
+
+    [Fact]
+    public void LoopLevelsKeepTheirRandomOrderForAReplay()
+    {
+        using (var play = new Play(6))
+        {
+            string order = PlayerPrefs.GetString("Key_BallRacer_RandomLevelList");
+            string[] ids = order.TrimEnd(',').Split(',');
+            Assert.Equal(3, ids.Length);
+            Assert.Equal(3, new System.Collections.Generic.HashSet<string>(ids).Count);
+            Assert.All(ids, id => Assert.InRange(int.Parse(id), 2, 5));
+            Assert.Contains(ids[1], Engine.Objects.First(o => o.name.StartsWith("road_") && o.name.EndsWith("(Clone)")).name);
+            play.Launch(6);
+            Assert.Equal(order, PlayerPrefs.GetString("Key_BallRacer_RandomLevelList"));
+            play.Launch(7);
+            Assert.Contains(ids[2], Engine.Objects.First(o => o.name.StartsWith("road_") && o.name.EndsWith("(Clone)")).name);
+        }
+    }
+
+    [Fact]
+    public void TestLevelPlaysWithoutSavingTheLevel()
+    {
+        using (var play = new Play(4))
+        {
+            Assert.Equal(GameState.Normal, GuideMgr.Instance.State);
+            play.Run("click MainWindow.Btn_OnStartGameClick");
+            Assert.Equal("4", Play.Get<PlayWindow>().curLevelText.text);
+            play.Launch();
+            Assert.Equal(1, SceneControl.Instance.CurLevel);
+        }
+    }
+
+    [Fact]
+    public void CameraIdlesThenFollowsTheRace()
+    {
+        using (var play = new Play(2))
+        {
+            Assert.Equal(CameraStatus.Idle, CameraControl.Instance.state);
+            play.Run("click MainWindow.Btn_OnStartGameClick");
+            Play.Until(() => SceneControl.Instance.isPlaying);
+            play.Run("wait 1");
+            Vector3 offset = CameraControl.Instance.transform.position - Player.Instance.transform.position;
+            play.Run("wait 0.5");
+            Assert.Equal(offset, CameraControl.Instance.transform.position - Player.Instance.transform.position);
+            Assert.True(offset.z < 0f && offset.y > 0f);
         }
     }
 }
