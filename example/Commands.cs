@@ -63,6 +63,11 @@ public static class Commands
     private static object Convert(string text, System.Type type)
     {
         if (type.IsEnum) return Enum.Parse(type, text, true);
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            GameObject go = Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == text && g.GetComponent<Component>() != null);
+            return go == null ? null : go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType);
+        }
         return System.Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 
