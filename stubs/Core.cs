@@ -29,8 +29,6 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public override string ToString() { return name; }
-
         public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
@@ -183,7 +181,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
@@ -196,8 +194,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
 
         public Transform GetChild(int index) { return children[index]; }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal float WorldYaw { get { return (_parent == null ? 0f : _parent.WorldYaw) + localEulerAngles.y; } }
 
