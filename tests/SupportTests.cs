@@ -49,7 +49,7 @@ public class SupportTests
         events.Execute(EventCode.revive, false);
         events.RemoveEvent(EventCode.revive, b);
         events.Execute(EventCode.revive, true);
-        Assert.Equal(new[] { "atrue", "btrue", "bfalse" }, calls.ConvertAll(c => c.ToLower()));
+        Assert.Equal(new[] { "aTrue", "bTrue", "bFalse" }, calls);
 
         calls.Clear();
         Action<bool> again = null;
