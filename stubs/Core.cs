@@ -238,24 +238,9 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField] private bool m_Enabled = true;
+        public bool enabled = true;
 
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set
-            {
-                if (m_Enabled == value) return;
-                m_Enabled = value;
-                if (this is MonoBehaviour mb && gameObject.activeInHierarchy && mb.awoken)
-                {
-                    Engine.Send(mb, value ? "OnEnable" : "OnDisable");
-                    if (!value) Engine.StopAll(mb);
-                }
-            }
-        }
-
-        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
+        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
