@@ -521,7 +521,6 @@ public static class Scene
         play.barGo = UINode("ProgressBar", t, false);
         play.fillImage = Picture("Fill", play.barGo.transform);
         play.countTimeImage = Picture("CountDown", t, false);
-        play.countTimeImage.gameObject.AddComponent<CDTime>();
         play.realRankGo = UINode("RealRank", t, false);
         GameObject item = UINode("RealItem", null);
         RealItem realItem = item.AddComponent<RealItem>();
@@ -600,7 +599,6 @@ public static class Scene
         revive.reviveGo = UINode("ReviveButton", dlg.transform);
         revive.overGo = UINode("SkipButton", dlg.transform);
         revive.countDownGo = UINode("CountDown", dlg.transform);
-        revive.countDownGo.AddComponent<CDTime>();
         return dlg;
     }
 
