@@ -183,12 +183,13 @@ public static class Scene
         model.AddComponent<MeshRenderer>().material = env._roadMaterial;
         Box(model, At(2.5f, 0.5f, 5f), At(0f, -0.25f, 0f), false);
         unit.modelGo = model;
-        // The turn trigger stands in the corner square after the last row; the model's turn carries
-        // it to +x on Right pieces. Each lane's trigger is narrower than the lane, so a ball meets one,
-        // and thin, so a ball turning across the corner passes behind the other lane's trigger.
+        // The turn trigger stands at the centre of this lane's near half of the corner square after the
+        // last row, where a revived ball is put; the model's turn carries it to +x on Right pieces. Its
+        // box lies just inside the corner's entry, so a ball meets it wherever it turns; it is narrower
+        // than the lane, so a ball meets one, and thin, so a ball turning across passes behind the other.
         GameObject turn = Node("TurnTrigger", model.transform);
-        turn.transform.localPosition = At(0f, 0.5f, 5f);
-        Box(turn, At(1.7f, 1f, 0.3f), Vector3.zero, true);
+        turn.transform.localPosition = At(0f, 0.5f, 3.75f);
+        Box(turn, At(1.7f, 1f, 0.3f), At(0f, 0f, -0.7f), true);
         unit.turnTriggerGo = turn;
         GameObject pillar = Node("Pillar", board.transform);
         pillar.AddComponent<MeshRenderer>().material = env._pillarMaterial;

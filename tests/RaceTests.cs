@@ -61,21 +61,31 @@ public class RaceJobTests
     [Fact]
     public void RacingSteersPicksUpAndFallsOffTheRoad()
     {
-        using (var play = new Play(2))
+        using (var play = new Play())
         {
+            PlayerPrefs.SetInt("Key_BallRacer_CurSpeedPercent", 130);
+            play.Launch(2);
             play.Run("click MainWindow.Btn_OnStartGameClick");
             Play.Until(() => SceneControl.Instance.isPlaying);
             Rigidbody body = Player.Instance.GetComponent<Rigidbody>();
+            RankDetail rank = Player.Instance.GetComponent<RankDetail>();
             Play.Until(() => Player.Instance.transform.position.z > 10.3f);
-            Assert.True(body.velocity.z > 21f, "the speed-up pad pushes");
+            Assert.True(body.velocity.z > 27f, "the speed-up pad pushes");
             Play.Until(() => SceneControl.Instance.PlayCoin == 6);
             Assert.True(Player.Instance.transform.position.z < 27f);
-            Play.Drive(() => Player.Instance.GetComponent<RankDetail>()._curRoadIndex == 1);
-            play.Run("wait 0.3");
+            // Both corners are taken early, in their near half.
+            Play.Until(() => Player.Instance.transform.position.z > 32.2f);
+            play.Run("down", "frames 20");
+            Assert.Equal(1, rank._curRoadIndex);
             Assert.True(body.velocity.x > 15f && body.velocity.z < 1f);
             Play.Until(() => Player.Instance.transform.position.x > 10.6f);
             Assert.True(body.velocity.x < 15f, "the slow-down pad halves the speed");
+            Play.Until(() => Player.Instance.transform.position.x > 28f);
+            play.Run("up", "wait 1.1");
+            Assert.Equal(2, rank._curRoadIndex);
+            Assert.Contains("Info: 1、你", play.Output("show"));
             Assert.Contains(GameMgr.Instance._rankDetailList, r => r._type == PlayerType.AI && r._curRoadIndex >= 1);
+            play.Run("down");
             Play.Until(() => Player.Instance._state == PlayerState.Die, 10);
             Assert.True(Player.Instance.transform.position.x > 33f);
             Assert.True(Play.Shown("ReviveDlg"));
@@ -96,17 +106,7 @@ public class RaceJobTests
             play.Run("up", "wait 1");
             Assert.Equal(camera, CameraControl.Instance.transform.position);
             Assert.True(Play.Get<ReviveDlg>().fillImage.fillAmount < 0.8f);
-            play.Run("click ReviveDlg.Btn_OnReviveClick");
-            Assert.Equal(new Vector3(0f, 0.4f, 0f), Player.Instance.transform.position);
-            play.Run("wait 3");
-            Assert.False(SceneControl.Instance.isPlaying);
-            play.Run("wait 1");
-            Assert.True(SceneControl.Instance.isPlaying);
-            Assert.False(Play.Shown("ReviveDlg"));
-
-            play.Run("down");
-            Play.Until(() => Play.Shown("ReviveDlg"), 6);
-            play.Run("up", "wait 3.2");
+            play.Run("wait 2.2");
             Assert.True(Play.Get<ReviveDlg>().overGo.activeSelf);
             play.Run("click ReviveDlg.Btn_OnSkipOverClick");
             Assert.True(Play.Shown("DefeatedDlg"));
@@ -116,6 +116,21 @@ public class RaceJobTests
             Assert.Equal(gold + 7, GoldMgr.Instance.GetCoin);
             Assert.True(Play.Shown("MainWindow"));
             Assert.Equal(CameraStatus.Idle, CameraControl.Instance.state);
+
+            // Held through the last corner, from right to forward: the ball overshoots and falls.
+            play.Run("click MainWindow.Btn_OnStartGameClick");
+            Play.Until(() => SceneControl.Instance.isPlaying);
+            Play.Until(() => Player.Instance.transform.position.z > 33f);
+            play.Run("down");
+            Play.Until(() => Play.Shown("ReviveDlg"), 6);
+            play.Run("up", "click ReviveDlg.Btn_OnReviveClick");
+            Assert.Equal(new Vector3(30f, 0.4f, 36.25f), Player.Instance.transform.position);
+            play.Run("wait 3");
+            Assert.False(SceneControl.Instance.isPlaying);
+            play.Run("wait 1");
+            Assert.True(SceneControl.Instance.isPlaying);
+            Assert.False(Play.Shown("ReviveDlg"));
+            Play.Until(() => Play.Shown("PassDlg"), 6);
         }
     }
 
