@@ -135,13 +135,14 @@ public static class Commands
 
     private static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
-    /// <summary>The active windows, dialogs and tips, then every visible text.</summary>
+    /// <summary>The active windows, dialogs, tips and buttons, then every visible text.</summary>
     public static void Show()
     {
         GameObject[] live = Engine.Objects.Where(go => go.activeInHierarchy).ToArray();
         Print("windows: " + string.Join(", ", live.Select(go => go.GetComponent<NewUIWindow>()).Where(w => w != null).Select(w => w.name)));
         Print("dialogs: " + string.Join(", ", live.Select(go => go.GetComponent<NewUIDlg>()).Where(d => d != null).Select(d => d.dlg.ToString())));
         Print("tips: " + string.Join(", ", live.Select(go => go.GetComponent<NewUITip>()).Where(t => t != null).Select(t => t.tip.ToString())));
+        Print("buttons: " + string.Join(", ", live.Where(go => go.name.EndsWith("Button")).Select(go => go.name)));
         foreach (GameObject go in live)
         {
             Text text = go.GetComponent<Text>();
@@ -177,6 +178,7 @@ public static class Commands
     private static string Describe(object value)
     {
         if (value == null) return "null";
+        if (value is Material m && m) return m.name + " (" + Describe(m.mainTexture) + ", " + m.color + ")";
         if (value is UnityEngine.Object o) return o ? o.name : "null";
         if (value is string s) return "\"" + s + "\"";
         if (value is IDictionary dict) return "{" + string.Join(", ", dict.Keys.Cast<object>().Select(k => k + ": " + Describe(dict[k]))) + "}";
