@@ -93,7 +93,7 @@ public class RaceJobTests
     }
 
     [Fact]
-    public void DeathOffersReviveThenDefeat()
+    public void DeathOffersDefeatOrAReviveThatRacesOnToTheFinish()
     {
         using (var play = new Play(2))
         {
