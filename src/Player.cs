@@ -175,11 +175,13 @@ public class Player : MonoBehaviour
             }
             else
             {
-                // Speed is rebuilt every frame the ground is hit, so a boost or slow set by
-                // AddSpeedBuff or CutSpeedBuff lasts only until the next grounded frame. Integer
-                // division by 5 truncates: a percent of 112 gives 12 / 5 = 2 steps, so 10 * (2 *
-                // 0.05 + 1) * 2 = 22.
-                curSpeed = startSpeed * ((SceneControl.Instance.CurSpeedPercent - 100) / 5 * add_speed + 1) * speedMul;
+                // Speed lost off the road comes back once the ground is hit; a boost or slow set by
+                // AddSpeedBuff or CutSpeedBuff lasts until NormalState. Integer division by 5
+                // truncates: a percent of 112 gives 12 / 5 = 2 steps, so 10 * (2 * 0.05 + 1) * 2 = 22.
+                if (curSpeed == 0f)
+                {
+                    curSpeed = startSpeed * ((SceneControl.Instance.CurSpeedPercent - 100) / 5 * add_speed + 1) * speedMul;
+                }
                 dieTimer = 0f;
             }
 

@@ -152,8 +152,13 @@ public class Player_AI : MonoBehaviour
             }
             else
             {
-                int level = Mathf.Min(SceneControl.Instance.CurLevel - 1, limitLevel);
-                curSpeed = startSpeed * (1f + add_speed * level + (level > 0 ? add_speed_const : 0f)) * speedMul;
+                // Speed lost off the road comes back once the ground is hit; a pad's speed lasts
+                // until OnTriggerExit.
+                if (curSpeed == 0f)
+                {
+                    int level = Mathf.Min(SceneControl.Instance.CurLevel - 1, limitLevel);
+                    curSpeed = startSpeed * (1f + add_speed * level + (level > 0 ? add_speed_const : 0f)) * speedMul;
+                }
 
                 dieTimer = 0f;
             }
@@ -332,8 +337,7 @@ public class Player_AI : MonoBehaviour
 
         int level_ac = Mathf.Min(SceneControl.Instance.CurLevel - 1, limitLevel_ac);
 
-        // Leaving a boost or slow pad restores the normal values, although the grounded branch of
-        // Update also resets speed every frame.
+        // Leaving a boost or slow pad restores the normal values.
         if (info.tag == "addSpeed" || info.tag == "cutSpeed")
         {
             addSpeedTrail.SetActive(false);

@@ -69,14 +69,13 @@ public class Play : IDisposable
     {
         Until(() => SceneControl.Instance.isPlaying);
         Vector3 last = Player.Instance.revivePos;
-        bool hold = false;
         for (int i = 0; i < seconds * 60 && !done(); i++)
         {
             if (Player.Instance.revivePos != last)
             {
                 last = Player.Instance.revivePos;
-                hold = !hold;
-                Engine.SetPointer(hold);
+                GameObject turn = Engine.Objects.First(g => g.activeInHierarchy && g.tag.EndsWith("_road") && g.transform.position.x == last.x && g.transform.position.z == last.z);
+                Engine.SetPointer(turn.tag == "f_road");
             }
             Engine.Frame();
         }

@@ -69,8 +69,17 @@ public class RaceJobTests
             Play.Until(() => SceneControl.Instance.isPlaying);
             Rigidbody body = Player.Instance.GetComponent<Rigidbody>();
             RankDetail rank = Player.Instance.GetComponent<RankDetail>();
+            Play.Until(() => Player.Instance.addSpeedTrail.activeSelf);
+            float pushed = body.velocity.z;
+            play.Run("frames 1");
+            Assert.True(Player.Instance.addSpeedTrail.activeSelf && body.velocity.z > pushed, "the pad pushes while the ball is on it");
             Play.Until(() => Player.Instance.transform.position.z > 10.3f);
             Assert.True(body.velocity.z > 27f, "the speed-up pad pushes");
+            Player_AI opponent = null;
+            Play.Until(() => (opponent = GameMgr.Instance._rankDetailList.Select(r => r.GetComponent<Player_AI>()).FirstOrDefault(a => a && a.addSpeedTrail.activeSelf)) != null);
+            pushed = opponent.GetComponent<Rigidbody>().velocity.z;
+            play.Run("frames 1");
+            Assert.True(opponent.addSpeedTrail.activeSelf && opponent.GetComponent<Rigidbody>().velocity.z > pushed, "the pad pushes an opponent too");
             Play.Until(() => SceneControl.Instance.PlayCoin == 6);
             Assert.True(Player.Instance.transform.position.z < 27f);
             // Both corners are taken early, in their near half.
