@@ -30,7 +30,7 @@ public class RealRank : MonoBehaviour
             return;
         }
         _itemList = new List<RealItem>();
-        // Four rows: the top three plus a fourth slot.
+        // Four rows: the top three plus a fourth slot for the player's own standing.
         for (int i = 0; i < 4; i++)
         {
             GameObject _go = Instantiate(realItem, transform) as GameObject;
@@ -62,7 +62,7 @@ public class RealRank : MonoBehaviour
         {
             for (int j = 0; j < _rankList.Count; j++)
             {
-                if (_rankList[j]._rankNum == i + 1)
+                if (i < 3 ? _rankList[j]._rankNum == i + 1 : _rankList[j]._type == PlayerType.Player)
                 {
                     _itemList[i]._loadImage.color = _rankList[j]._type == PlayerType.Player ? Color.white : _itemList[i]._differentColor;
                     _itemList[i]._infoText.color = _rankList[j]._type != PlayerType.Player ? Color.white : _itemList[i]._differentColor;

@@ -55,6 +55,13 @@ public class RaceJobTests
             RankDetail leader = GameMgr.Instance._rankDetailList.Find(r => r._rankNum == 1);
             Assert.True((leader.GetComponent<Player>() ? leader.GetComponent<Player>().kingGo : leader.GetComponent<Player_AI>().kingGo).activeSelf);
             Assert.True(Play.Get<PlayWindow>().fillImage.fillAmount > 0f);
+
+            // With six opponents the fourth row shows the player's own place once it is fifth or lower.
+            PlayerPrefs.SetString("Key_BallRacer_AICreateNumber", "2,6;");
+            play.Launch(2);
+            play.Run("click MainWindow.Btn_OnStartGameClick");
+            Play.Until(() => SceneControl.Instance.isPlaying && Player.Instance.GetComponent<RankDetail>()._rankNum >= 5, 10);
+            Assert.Matches("Info: [5-7]、你", play.Output("frames 1", "show"));
         }
     }
 
