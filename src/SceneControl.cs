@@ -96,29 +96,27 @@ public class SceneControl
     /// </summary>
     public void AddSpeedPercent()
     {
-        // Reads the field directly rather than the getter, so without an earlier CurSpeedPercent
-        // read it starts from 0 instead of the stored value.
-        _curSpeedPercent += 5;
+        // Goes through the getter so the stored value is loaded first.
+        _curSpeedPercent = CurSpeedPercent + 5;
         PlayerPrefs.SetInt(Key_BallRacer_CurSpeedPercent, _curSpeedPercent);
     }
 
     public bool MaxLevelOfSpeed()
     {
         // The cap is 100 + limitLevel × 5. For example, limitLevel 4 gives a cap of 120.
-        return _curSpeedPercent >= 100 + Player.Instance.limitLevel * 5;
+        return CurSpeedPercent >= 100 + Player.Instance.limitLevel * 5;
     }
 
     public void AddAcceleratedPercent()
     {
-        // Same as speed: it adds to the field, so read CurAcceleratedPercent first to load the
-        // stored value.
-        _curAcceleratedPercent += 5;
+        // Same as speed: the stored value is loaded first.
+        _curAcceleratedPercent = CurAcceleratedPercent + 5;
         PlayerPrefs.SetInt(Key_BallRacer_CurAcceleratedPercent, _curAcceleratedPercent);
     }
 
     public bool MaxLevelOfAccelerated()
     {
-        return _curAcceleratedPercent >= 100 + Player.Instance.limitLevel_ac * 5;
+        return CurAcceleratedPercent >= 100 + Player.Instance.limitLevel_ac * 5;
     }
 
     public void AddCoin(int num)
