@@ -47,6 +47,7 @@ public class MainWindow : MonoBehaviour
     private int countDownT;
 
     private bool isFreeGold;
+    private Coroutine slowAction;
     [HideInInspector]
     public bool isCreateAnimation;
 
@@ -65,14 +66,13 @@ public class MainWindow : MonoBehaviour
         // An empty stored name falls back to "你" as the player's rank name.
         Player.Instance.GetComponent<RankDetail>().name = PlayerPrefs.GetString(Key_BallRacer_PlayerName, string.Empty) == string.Empty ? "你" : PlayerPrefs.GetString(Key_BallRacer_PlayerName, string.Empty);
         CreateJeweAnimation();
-        // OnDisable stops a new enumerator rather than this one, so the slow action is not ended
-        // by that call.
-        StartCoroutine(Player.Instance.PlayerSlowAction());
+        // OnDisable stops this same coroutine through its handle.
+        slowAction = StartCoroutine(Player.Instance.PlayerSlowAction());
     }
     void OnDisable()
     {
         AdControl.Instance.eventDic.RemoveEvent(EventCode.freeGold, AndroidCB);
-        StopCoroutine(Player.Instance.PlayerSlowAction());
+        StopCoroutine(slowAction);
         Player.Instance.PlayEilerAnglesSet();
     }
 

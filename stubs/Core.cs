@@ -262,8 +262,6 @@ namespace UnityEngine
         {
             if (routine != null) routine.done = true;
         }
-
-        public void StopCoroutine(IEnumerator routine) { Engine.Stop(this, routine); }
     }
 
     public class ScriptableObject : Object { }
