@@ -34,9 +34,12 @@ public class PlayWindow : MonoBehaviour
 
     void OnEnable()
     {
-        // Only references are dropped here; tag objects from the previous race remain under
-        // nameTrans.
-        if (nameList != null) nameList.Clear();
+        // Tag objects from the previous race are destroyed before their references are dropped.
+        if (nameList != null)
+        {
+            for (int i = 0; i < nameList.Count; i++) Destroy(nameList[i]);
+            nameList.Clear();
+        }
         else nameList = new List<GameObject>();
 
         countTimeImage.gameObject.SetActive(false);
