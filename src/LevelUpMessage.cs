@@ -124,7 +124,7 @@ public class LevelUpMessage : MonoBehaviour {
                     // titleTimer.
                     if (titleTimer < 0)
                     {
-                        GameObject _go = GameObject.Instantiate(goldTitleGo, createPos) as GameObject;
+                        GameObject _go = GameObject.Instantiate(goldTitleGo, createPos);
                         _go.transform.localPosition = Vector3.zero;
                         _go.transform.localScale = Vector3.one;
                         _go.transform.localEulerAngles = Vector3.zero;
@@ -162,7 +162,7 @@ public class LevelUpMessage : MonoBehaviour {
         MainWindow.Instance.Refresh();
 
         SoundSys.Instance.PlaySoundByType(SoundType.LevelUp, 1f, 1f);
-        GameObject _go1 = Instantiate(hintText, transform) as GameObject;
+        GameObject _go1 = Instantiate(hintText, transform);
         _go1.transform.localScale = Vector3.one;
         _go1.transform.localEulerAngles = Vector3.zero;
         _go1.SetActive(true);

@@ -121,7 +121,7 @@ public class MainWindow : MonoBehaviour
         }
         for (int i = 0; i < coinArray.Length; i++)
         {
-            GameObject _go1 = Instantiate(coinArray[i], coinPos) as GameObject;
+            GameObject _go1 = Instantiate(coinArray[i], coinPos);
             _go1.transform.localScale = Vector3.one;
             _go1.SetActive(true);
         }

@@ -14,7 +14,7 @@ public class NewUIWindow : AbstractUIWindow
     {
         // The copy starts hidden, so mounting registers it without showing it; callers decide when
         // to activate it.
-        GameObject gameObject = (GameObject)Instantiate (GetPrefable (path));
+        GameObject gameObject = Instantiate (GetPrefable (path));
         gameObject.SetActive (false);
         NewUIWindow newWindow = gameObject.GetComponent<NewUIWindow> ();
         UIWindowMount.Mount (newWindow.window, newWindow);

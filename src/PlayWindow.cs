@@ -123,7 +123,7 @@ public class PlayWindow : MonoBehaviour
     public void CreateNameText(Transform target)
     {
         Vector3 pos = target.transform.position;
-        GameObject _go = GameObject.Instantiate(nameGo, nameTrans) as GameObject;
+        GameObject _go = GameObject.Instantiate(nameGo, nameTrans);
         _go.transform.localScale = Vector3.one;
         _go.transform.localEulerAngles = Vector3.zero;
         _go.GetComponent<Text>().text = target.GetComponent<RankDetail>().name;

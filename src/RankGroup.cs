@@ -52,7 +52,7 @@ public class RankGroup : MonoBehaviour
         _itemList = new List<RankItem>();
         for (int i = 0; i < 5; i++)
         {
-            GameObject _go = Instantiate(rankItemGo, transform) as GameObject;
+            GameObject _go = Instantiate(rankItemGo, transform);
             _go.transform.localScale = Vector3.one;
             _go.transform.localEulerAngles = Vector3.zero;
             _go.SetActive(false);

@@ -33,7 +33,7 @@ public class RealRank : MonoBehaviour
         // Four rows: the top three plus a fourth slot for the player's own standing.
         for (int i = 0; i < 4; i++)
         {
-            GameObject _go = Instantiate(realItem, transform) as GameObject;
+            GameObject _go = Instantiate(realItem, transform);
             _go.transform.localScale = Vector3.one;
             _go.transform.localEulerAngles = Vector3.zero;
             _go.SetActive(false);
