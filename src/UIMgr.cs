@@ -89,8 +89,7 @@ public class UIMgr : MonoBehaviour
     {
         for (int i = 0; i < uiWindows.Length; i++)
         {
-            NewUIWindow window = null;
-            window = uiWindows[i];
+            NewUIWindow window = uiWindows[i];
             UIWindowID id = window.window;
             // The first entry per id wins; later duplicates are ignored.
             if (_dicWindow.TryGetValue(id, out window) == false)
@@ -101,10 +100,9 @@ public class UIMgr : MonoBehaviour
 
         for (int i = 0; i < uiTips.Length; i++)
         {
-            NewUITip dlg = null;
-            dlg = uiTips[i];
-            UITipId id = dlg.tip;
-            if (_dicTip.TryGetValue(id, out dlg) == false)
+            NewUITip tip = uiTips[i];
+            UITipId id = tip.tip;
+            if (_dicTip.TryGetValue(id, out tip) == false)
             {
                 _dicTip[id] = uiTips[i];
             }
@@ -112,8 +110,7 @@ public class UIMgr : MonoBehaviour
 
         for (int i = 0; i < uiDlgs.Length; i++)
         {
-            NewUIDlg dlg = null;
-            dlg = uiDlgs[i];
+            NewUIDlg dlg = uiDlgs[i];
             UIDlgId id = dlg.dlg;
             if (_dicDlg.TryGetValue(id, out dlg) == false)
             {
