@@ -70,12 +70,12 @@ public class SoundManager
     {
         // Missing keys read as 1, so a first launch has all three toggles on. Only a stored 0
         // means off.
-        int m = PlayerPrefs.GetInt(Key_BGMusicStatus, 1);
-        int n = PlayerPrefs.GetInt(Key_SoundEffectStatus, 1);
+        int bgMusic = PlayerPrefs.GetInt(Key_BGMusicStatus, 1);
+        int soundEffect = PlayerPrefs.GetInt(Key_SoundEffectStatus, 1);
 
-        int x = PlayerPrefs.GetInt(Key_VibrateStatus, 1);
+        int vibrate = PlayerPrefs.GetInt(Key_VibrateStatus, 1);
 
-        if (m == 0)
+        if (bgMusic == 0)
         {
             isBgMusicOpen = false;
         }
@@ -84,7 +84,7 @@ public class SoundManager
             isBgMusicOpen = true;
         }
 
-        if (n == 0)
+        if (soundEffect == 0)
         {
             isSoundEffectOpen = false;
         }
@@ -93,7 +93,7 @@ public class SoundManager
             isSoundEffectOpen = true;
         }
 
-        if (x == 0)
+        if (vibrate == 0)
         {
             isVibrateOpen = false;
         }
