@@ -146,11 +146,9 @@ public class AISpawn : MonoBehaviour
 
     string RandomAIName()
     {
-        string _strName = string.Empty;
         AINameConfig _AINameConfig = Launch.Instance._AINameConfig;
         int count = _AINameConfig.ReturnNameNumber();
-        _strName = _AINameConfig.ReturnName(RecursionIndex(count));
-        return _strName;
+        return _AINameConfig.ReturnName(RecursionIndex(count));
     }
 
     /// <summary>

@@ -71,8 +71,7 @@ public class GameMgr : MonoBehaviour
             {
                 if (_rankDetailList[j]._curRoadIndex > _rankDetailList[i]._curRoadIndex)
                 {
-                    RankDetail temp;
-                    temp = _rankDetailList[i];
+                    RankDetail temp = _rankDetailList[i];
                     _rankDetailList[i] = _rankDetailList[j];
                     _rankDetailList[j] = temp;
                 }
@@ -83,8 +82,7 @@ public class GameMgr : MonoBehaviour
                     if (_rankDetailList[j]._curRoadIndex % 2 == 0
                         && _rankDetailList[j].transform.position.z > _rankDetailList[i].transform.position.z)
                     {
-                        RankDetail temp;
-                        temp = _rankDetailList[i];
+                        RankDetail temp = _rankDetailList[i];
                         _rankDetailList[i] = _rankDetailList[j];
                         _rankDetailList[j] = temp;
                     }
@@ -92,8 +90,7 @@ public class GameMgr : MonoBehaviour
                     if (_rankDetailList[j]._curRoadIndex % 2 != 0
                         && _rankDetailList[j].transform.position.x > _rankDetailList[i].transform.position.x)
                     {
-                        RankDetail temp;
-                        temp = _rankDetailList[i];
+                        RankDetail temp = _rankDetailList[i];
                         _rankDetailList[i] = _rankDetailList[j];
                         _rankDetailList[j] = temp;
                     }

@@ -26,8 +26,7 @@ public class GuideDlg : MonoBehaviour
         bgImage.color = new Color(bgImage.color.r, bgImage.color.g, bgImage.color.b, 0f);
         nextGo.SetActive(true);
         finishGo.SetActive(false);
-        int i = 0;
-        for (i = 0; i < hintTextGo.Length; i++)
+        for (int i = 0; i < hintTextGo.Length; i++)
         {
             hintTextGo[i].SetActive(false);
         }

@@ -122,7 +122,6 @@ public class PlayWindow : MonoBehaviour
     /// </summary>
     public void CreateNameText(Transform target)
     {
-        Vector3 pos = target.transform.position;
         GameObject _go = GameObject.Instantiate(nameGo, nameTrans);
         _go.transform.localScale = Vector3.one;
         _go.transform.localEulerAngles = Vector3.zero;

@@ -384,7 +384,6 @@ public class Player : MonoBehaviour
         // within 0.1 of the target; each step moves at most 5% of the remaining gap.
         curAccelerated = 0;
         float timer = 0f;
-        int cc = 0;
 
         // Uses the same integer-truncated percent steps as RefreshSpeed, so the restored value
         // matches the normal acceleration.
@@ -397,8 +396,6 @@ public class Player : MonoBehaviour
             curAccelerated = Mathf.Lerp(curAccelerated, target, timer);
 
             yield return Time.deltaTime;
-
-            cc++;
         }
 
         Debugger.LogError("加速度呢......");
@@ -513,14 +510,12 @@ public class Player : MonoBehaviour
 
     private bool RayCastDetection(float length)
     {
-        bool b = false;
-
         RaycastHit hit;
 
         // Only colliders on layer 10 count as ground for the raycast.
         int lay = (1 << 10);
 
-        b = Physics.Raycast(transform.position, Vector3.down, out hit, length, lay);
+        bool b = Physics.Raycast(transform.position, Vector3.down, out hit, length, lay);
         Debug.DrawLine(transform.position, transform.position + Vector3.down * length, Color.red);
         return b;
     }

@@ -271,13 +271,11 @@ public class Player_AI : MonoBehaviour
 
     private bool RayCastDetection(float length)
     {
-        bool b = false;
-
         RaycastHit hit;
 
         int lay = (1 << 10);
 
-        b = Physics.Raycast(transform.position, Vector3.down, out hit, length, lay);
+        bool b = Physics.Raycast(transform.position, Vector3.down, out hit, length, lay);
         Debug.DrawLine(transform.position, transform.position + Vector3.down * length, Color.red);
         return b;
     }

@@ -72,10 +72,9 @@ public class SignInMgr
     //判断是否为下一天
     private bool CompareToLastTime()
     {
-        bool result = false;
         // Parses with the current culture, the same culture used when the time was written.
         DateTime lastTime = System.DateTime.Parse(PlayerPrefs.GetString(Key_BallRacer_SignInTime, System.DateTime.Now.ToString()));
-        result = System.DateTime.Now.Date > lastTime.Date;
+        bool result = System.DateTime.Now.Date > lastTime.Date;
         if (result)
         {
             // Storing now means the next day is counted from this sign-in.
