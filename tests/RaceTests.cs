@@ -23,7 +23,7 @@ public class RaceTests
     }
 }
 
-public class RaceJobTests
+public class RaceOnLevelTwoTests
 {
     private static int SavedAICount(int road)
     {
